@@ -43,7 +43,7 @@ namespace pryHandlers
             {
                 foreach (var file in dirInfo.GetFiles("*", SearchOption.AllDirectories))
                 {
-                    if (file.Name == "patch.xml" || file.Name == "PatchGen.exe" || file.Name == "pryHandlers")
+                    if (file.Name == "patch.xml" || file.Name == "PatchGen.exe" || file.Name == "pryHandlers.dll")
                         continue;
                     string test = file.FullName.Remove(0, Directory.GetCurrentDirectory().Count()).Replace(@"\", "/");
                     Console.WriteLine(test);
