@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace pryHandlers.Tests
+{
+    public class LauncherTests
+    {
+        string bin = AppDomain.CurrentDomain.BaseDirectory;
+        int port;
+
+        Process Run(string file, string args, string dir)
+        {
+            var info = new ProcessStartInfo(file, args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + port;
+            return Process.Start(info);
+        }
+
+        [Fact]
+        public void IniciarDownloadsTheMissingAndChangedFilesThenStartsTheGame()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string server = Directory.CreateDirectory(Path.Combine(root, "server", "sub")).Parent.FullName;
+            string client = Directory.CreateDirectory(Path.Combine(root, "client")).FullName;
+            File.WriteAllText(Path.Combine(server, "a.txt"), "new a");
+            File.WriteAllText(Path.Combine(server, "sub", "b.txt"), "new b");
+            File.WriteAllText(Path.Combine(client, "a.txt"), "old a");
+            Process patchGen = Run("mono", Path.Combine(bin, "PatchGen.exe"), server);
+            patchGen.StandardInput.Close();
+            patchGen.WaitForExit();
+            foreach (string name in new[] { "pryLauncher.exe", "pryLauncher.exe.config", "pryHandlers.dll", "Launcher.dll", "Gunz.exe" })
+                File.Copy(Path.Combine(bin, name), Path.Combine(client, name));
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Process servers = Run("python3", $"server.py {server} {port}", bin), launcher = null;
+            try
+            {
+                for (int i = 0; i < 50 && !new clsServerStatus().PingHost("127.0.0.1", port); i++)
+                    Thread.Sleep(100);
+                launcher = Run("mono", "pryLauncher.exe", client);
+                string window = Run("xdotool", "search --sync --onlyvisible --name Ralsalix", bin).StandardOutput.ReadLine();
+                Thread.Sleep(1000);
+                Run("xdotool", $"mousemove --window {window} 244 141 click 1", bin).WaitForExit();
+                Assert.True(launcher.WaitForExit(60000));
+                Assert.Equal("new a", File.ReadAllText(Path.Combine(client, "a.txt")));
+                Assert.Equal("new b", File.ReadAllText(Path.Combine(client, "sub", "b.txt")));
+                for (int i = 0; i < 50 && !File.Exists(Path.Combine(client, "gunz_started.txt")); i++)
+                    Thread.Sleep(100);
+                Assert.True(File.Exists(Path.Combine(client, "gunz_started.txt")));
+            }
+            finally
+            {
+                servers.Kill();
+                if (launcher != null && !launcher.HasExited)
+                    launcher.Kill();
+            }
+        }
+    }
+}
