@@ -23,6 +23,7 @@ namespace pryHandlers
         // progress
         public Int32 currentProgress;
         public Int32 totalProgress;
+        private long totalSize = 0;
 
         [DllImport("Launcher.dll", EntryPoint = "MakeSerialKey")]
         private static extern Boolean MakeSerialKey();
@@ -41,9 +42,6 @@ namespace pryHandlers
 
         private void DownloadFile()
         {
-
-            long totalSize = 0;
-
             if (_downloadUrls.Any())
             {
                 reader = new clsXML();
@@ -57,7 +55,7 @@ namespace pryHandlers
                     string DIR = fileName.Substring(0, fileName.LastIndexOf("/") + 1);
 
                     long temp = reader.CurrentFileSize(fileName);
-                    long currentSize = totalSize + long.Parse(currentProgress.ToString()) * temp / reader.TotalFileSize();
+                    long currentSize = totalSize * 100 / reader.TotalFileSize();
                     totalSize += reader.CurrentFileSize(fileName);
                     totalProgress = Convert.ToInt32(currentSize);
 
@@ -101,13 +99,21 @@ namespace pryHandlers
         void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             currentProgress = 0;
-            if (e.Error != null)
-                throw (e.Error);
+            try
+            {
+                if (e.Error != null)
+                    throw (e.Error);
 
-            if (e.Cancelled)
-                return;
+                if (e.Cancelled)
+                    return;
 
-            DownloadFile();
+                DownloadFile();
+            }
+            catch
+            {
+                MessageBox.Show("Fallo en la descarga de los archivos.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Environment.Exit(0);
+            }
         }
 
         void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
