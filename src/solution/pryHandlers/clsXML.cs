@@ -45,9 +45,9 @@ namespace pryHandlers
                 {
                     if (file.Name == "patch.xml" || file.Name == "PatchGen.exe" || file.Name == "pryHandlers.dll")
                         continue;
-                    string test = file.FullName.Remove(0, Directory.GetCurrentDirectory().Count()).Replace(@"\", "/");
-                    Console.WriteLine(test);
-                    patchinfo.Items.Add(new PatchNode() { FILENAME = test, SIZE = file.Length, CHECKSUM = md5.GetMD5(file.FullName) });
+                    string fileName = file.FullName.Remove(0, Directory.GetCurrentDirectory().Length).Replace(@"\", "/");
+                    Console.WriteLine(fileName);
+                    patchinfo.Items.Add(new PatchNode() { FILENAME = fileName, SIZE = file.Length, CHECKSUM = md5.GetMD5(file.FullName) });
                 }
 
                 ser.Serialize(writer, patchinfo);
@@ -61,14 +61,12 @@ namespace pryHandlers
             List<string> fUrls = new List<string>();
             using (TextReader reader = new StreamReader("patch.xml"))
             {
-                var obj = ser.Deserialize(reader);
-                PatchInfo ac = (PatchInfo)obj;
-                reader.Close();
+                PatchInfo info = (PatchInfo)ser.Deserialize(reader);
 
-                foreach (var patch in ac.Items)
+                foreach (var patch in info.Items)
                 {
-                    string test = Directory.GetCurrentDirectory() + patch.FILENAME;
-                    if (!File.Exists(test) || patch.CHECKSUM != md5.GetMD5(test))
+                    string filePath = Directory.GetCurrentDirectory() + patch.FILENAME;
+                    if (!File.Exists(filePath) || patch.CHECKSUM != md5.GetMD5(filePath))
                         fUrls.Add(URL + patch.FILENAME);                    
                 }
             }
@@ -81,8 +79,7 @@ namespace pryHandlers
             wr.Method = "HEAD";
             using (WebResponse resp = wr.GetResponse())
             {
-                long contentLength = resp.ContentLength;
-                return contentLength;
+                return resp.ContentLength;
             }
         }
 
@@ -92,11 +89,9 @@ namespace pryHandlers
 
             using (TextReader reader = new StreamReader("patch.xml"))
             {
-                var obj = ser.Deserialize(reader);
-                PatchInfo ac = (PatchInfo)obj;
-                reader.Close();
+                PatchInfo info = (PatchInfo)ser.Deserialize(reader);
 
-                foreach (var patch in ac.Items)
+                foreach (var patch in info.Items)
                 {
                     totalSize += patch.SIZE;
                 }
