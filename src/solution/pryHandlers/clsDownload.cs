@@ -51,13 +51,11 @@ namespace pryHandlers
                     client.DownloadFileCompleted += new AsyncCompletedEventHandler(client_DownloadFileCompleted);
                     string url = _downloadUrls.Dequeue();
                     string fileName = url.Replace(URL + "/", null);
-                    string actualName = url.Substring(url.LastIndexOf("/") + 1, url.Length - url.LastIndexOf("/") - 1);
+                    string actualName = url.Substring(url.LastIndexOf("/") + 1);
                     string DIR = fileName.Substring(0, fileName.LastIndexOf("/") + 1);
 
-                    long temp = reader.CurrentFileSize(fileName);
-                    long currentSize = totalSize * 100 / reader.TotalFileSize();
+                    totalProgress = Convert.ToInt32(totalSize * 100 / reader.TotalFileSize());
                     totalSize += reader.CurrentFileSize(fileName);
-                    totalProgress = Convert.ToInt32(currentSize);
 
 
 
@@ -118,14 +116,14 @@ namespace pryHandlers
 
         void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            double bytesIn = double.Parse(e.BytesReceived.ToString());
-            double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
+            double bytesIn = e.BytesReceived;
+            double totalBytes = e.TotalBytesToReceive;
             double percentage = bytesIn / totalBytes * 100;
 
-            double temp1 = double.Parse((e.BytesReceived / 1024.0 / 1024.0).ToString("0.00"));
-            double temp2 = double.Parse((e.TotalBytesToReceive / 1024.0 / 1024.0).ToString("0.00"));
+            double mbIn = double.Parse((e.BytesReceived / 1024.0 / 1024.0).ToString("0.00"));
+            double totalMB = double.Parse((e.TotalBytesToReceive / 1024.0 / 1024.0).ToString("0.00"));
 
-            strMBLeft = String.Format("{0} mb left", (temp2 - temp1).ToString());
+            strMBLeft = String.Format("{0} mb left", totalMB - mbIn);
             currentProgress = int.Parse(Math.Truncate(percentage).ToString());
         }
 
