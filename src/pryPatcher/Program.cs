@@ -6,8 +6,8 @@ namespace pryPatcher
     {
         private static void Main(string[] args)
         {
-            clsXML reader = new clsXML();
-            reader.Write();
+            clsXML xml = new clsXML();
+            xml.Write();
         }
     }
 }
